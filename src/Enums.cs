@@ -1,0 +1,45 @@
+using UnityEngine;
+
+#region Enums
+
+/// <summary>
+/// Yes is 0 and No is 1, the reverse of a usual bool cast.
+/// </summary>
+public enum AN_Bool
+{
+    Yes,
+	No
+}
+
+public enum AN_CameraCaptureType
+{
+    Thumbnail,
+    FullSizePhoto
+}
+
+public enum AN_InAppType
+{
+	Consumable,
+	NonConsumable,
+	Subscription
+}
+#endregion
+
+#region Other
+
+/// <summary>
+/// Results of a license check; names follow the Android licensing codes.
+/// </summary>
+public enum AN_LicenseRequestResult {
+	RESULT_LICENSED,
+	RESULT_RETRY,
+	RESULT_NOT_LICENSED,
+	ERROR_CHECK_IN_PROGRESS,
+	ERROR_INVALID_PACKAGE_NAME,
+	ERROR_INVALID_PUBLIC_KEY,
+	ERROR_MISSING_PERMISSION,
+	ERROR_NON_MATCHING_UID,
+	ERROR_NOT_MARKET_MANAGED,
+	ERROR_UNKNOWN
+}
+#endregion
