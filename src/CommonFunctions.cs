@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Holds static game settings and helpers; all level and car settings live in gameDictionary as
@@ -413,10 +412,10 @@ public class CommonFunctions : MonoBehaviour {
 	public static void savePlayerData(){
 		// "playercar0" + i gives two-digit names only while i is below 10; for example, i = 3
 		// gives "playercar03locked".
-		for (int i =0; i < totalPlayerCars-1; i++) {
+		for (int i =0; i < totalPlayerCars; i++) {
 			PlayerPrefs.SetString("playercar0"+i.ToString()+"locked",gameDictionary["playercar0"+i.ToString()+"locked"]);
 		}
-		for (int i =1; i < totalLevels; i++) {
+		for (int i =1; i <= totalLevels; i++) {
 				PlayerPrefs.SetString("level"+i.ToString()+"_locked",gameDictionary["level"+i.ToString()+"_locked"]);
 		
 		}
@@ -428,11 +427,11 @@ public class CommonFunctions : MonoBehaviour {
 	/// must be saved first.
 	/// </summary>
 	public static void getPlayerData(){
-		for (int i =0; i < totalPlayerCars-1; i++) {
+		for (int i =0; i < totalPlayerCars; i++) {
 			gameDictionary.Remove("playercar0"+i.ToString()+"locked");
 			gameDictionary.Add("playercar0"+i.ToString()+"locked",PlayerPrefs.GetString("playercar0"+i.ToString()+"locked"));
 		}
-		for (int i =1; i < totalLevels; i++) {
+		for (int i =1; i <= totalLevels; i++) {
 			gameDictionary.Remove ("level"+i.ToString()+"_locked");
 			gameDictionary.Add("level"+i.ToString()+"_locked",PlayerPrefs.GetString("level"+i.ToString()+"_locked"));
 		}

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Xml.Serialization;
 using System;
-using SimpleJSON;
 
 public class createtrack : MonoBehaviour
 {

@@ -118,6 +118,7 @@ public class gameplayUI : MonoBehaviour {
 					// Builds the next level name from the number read at offset 5 of the current
 					// name, so "level3" becomes "level4".
 					levelselection.selectedLevel = "level" + (CommonFunctions.getLevelNumber (levelselection.selectedLevel, 5) + 1).ToString ();
+					PlayerPrefs.SetString ("selectedlevel", levelselection.selectedLevel);
 					mainmenu.gameStatus = mainmenu.GameStatus.levelsel;
 					SceneManager.LoadScene ("loading");
 				}

@@ -126,6 +126,7 @@ public class mainmenu : MonoBehaviour {
 
         // Play Games login is tried on the first run and later only if the player was logged in
         // last time.
+        GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
         if (PlayerPrefs.GetInt("askedlogin") == 0) {
                 SA_Singleton<GooglePlayConnection>.Instance.Connect();
             
