@@ -88,6 +88,14 @@ public abstract class GameTest : IDisposable {
 		Run("tap " + car + "/" + car, "wait 1.1", "wait 6.1");
 	}
 
+	/// <summary>
+	/// Puts the car just short of the finish line and lets it cross.
+	/// </summary>
+	protected static void Finish() {
+		Car.position = new Vector3(0, 0, float.Parse(CommonFunctions.getGameDictionaryData(levelselection.selectedLevel + "_distance")) + 5.5f);
+		Run("wait 1");
+	}
+
 	protected static Transform Car {
 		get { return Find("playercar").transform; }
 	}
