@@ -116,8 +116,7 @@ namespace UnityEngine {
 	}
 
 	public enum NetworkReachability {
-		NotReachable,
-		ReachableViaLocalAreaNetwork
+		NotReachable
 	}
 
 	public enum TextAnchor {
