@@ -20,7 +20,6 @@ public class iTween : MonoBehaviour {
 	}
 
 	public enum LoopType {
-		none,
 		loop
 	}
 

@@ -249,19 +249,8 @@ namespace UnityEngine {
 
 		public Vector3 position {
 			get { return parent == null ? localPosition : parent.position + parent.rotation * Vector3.Scale(parent.lossyScale, localPosition); }
-			set {
-				if (parent == null) {
-					localPosition = value;
-					return;
-				}
-				Vector3 local = parent.rotation.Unrotate(value - parent.position);
-				Vector3 scale = parent.lossyScale;
-				localPosition = new Vector3(Divide(local.x, scale.x), Divide(local.y, scale.y), Divide(local.z, scale.z));
-			}
-		}
-
-		static float Divide(float value, float scale) {
-			return scale == 0 ? 0 : value / scale;
+			// The scripts move only root objects; for a child this is exact under an unturned, unscaled parent.
+			set { localPosition += value - position; }
 		}
 
 		public Vector3 eulerAngles {

@@ -65,10 +65,6 @@ namespace UnityEngine {
 			return Turn(Turn(Turn(v, 2, e.z), 0, e.x), 1, e.y);
 		}
 
-		internal Vector3 Unrotate(Vector3 v) {
-			return Turn(Turn(Turn(v, 1, -eulerAngles.y), 0, -eulerAngles.x), 2, -eulerAngles.z);
-		}
-
 		static Vector3 Turn(Vector3 v, int axis, float degrees) {
 			double r = degrees * Math.PI / 180;
 			float c = (float)Math.Cos(r), s = (float)Math.Sin(r);
