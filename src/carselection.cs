@@ -132,19 +132,19 @@ public class carselection : MonoBehaviour
 			// Unlock state lives in the game dictionary, so later "locked" lookups read "no".
 			CommonFunctions.changeGameDictionary(cars[currentCar].name + "locked","no");
 			isDisabled = false;
-			iTween.MoveTo(GameObject.Find("windowpurchase"),iTween.Hash("y",25,"time",0.5f,"eastype",iTween.EaseType.linear,"oncomplete","windowCancel","oncompletetarget",Camera.main.gameObject));
+			iTween.MoveTo(GameObject.Find("windowpurchase"),iTween.Hash("y",25,"time",0.5f,"easetype",iTween.EaseType.linear,"oncomplete","windowCancel","oncompletetarget",Camera.main.gameObject));
 		}
 		else if(sButtonName == "btncancel")
 		{
 			isDisabled = false;
-			iTween.MoveTo(GameObject.Find("windowpurchase"),iTween.Hash("y",25,"time",0.5f,"eastype",iTween.EaseType.linear,"oncomplete","windowCancel","oncompletetarget",Camera.main.gameObject));
+			iTween.MoveTo(GameObject.Find("windowpurchase"),iTween.Hash("y",25,"time",0.5f,"easetype",iTween.EaseType.linear,"oncomplete","windowCancel","oncompletetarget",Camera.main.gameObject));
 			iTween.MoveTo(carLocked,iTween.Hash("y",0,"time",0.7f,"easetype",iTween.EaseType.linear));
 			iTween.MoveTo(btnUnlock,iTween.Hash("y",-5.5f,"time",0.7f,"easetype",iTween.EaseType.linear));
 		}
 		else if(sButtonName == "messageok")
 		{
 			isDisabled = false;
-			iTween.MoveTo(GameObject.Find("windownpurchasemessage"),iTween.Hash("y",25,"time",0.5f,"eastype",iTween.EaseType.linear,"oncomplete","windowCancel","oncompletetarget",Camera.main.gameObject));
+			iTween.MoveTo(GameObject.Find("windownpurchasemessage"),iTween.Hash("y",25,"time",0.5f,"easetype",iTween.EaseType.linear,"oncomplete","windowCancel","oncompletetarget",Camera.main.gameObject));
 			iTween.MoveTo(carLocked,iTween.Hash("y",0,"time",0.7f,"easetype",iTween.EaseType.linear));
 			iTween.MoveTo(btnUnlock,iTween.Hash("y",-5.5f,"time",0.7f,"easetype",iTween.EaseType.linear));
 		}
@@ -153,7 +153,7 @@ public class carselection : MonoBehaviour
 			cars[currentCar].SetActive(true);
 			btnUnlock.SetActive(true);
 			carLocked.SetActive(true);
-			iTween.MoveTo(GameObject.Find("windownoads"),iTween.Hash("y",25,"time",0.5f,"eastype",iTween.EaseType.easeOutBack));
+			iTween.MoveTo(GameObject.Find("windownoads"),iTween.Hash("y",25,"time",0.5f,"easetype",iTween.EaseType.easeOutBack));
 		}
 
 				else if (sButtonName == "btnFreePoints2") {
@@ -162,8 +162,10 @@ public class carselection : MonoBehaviour
 								options = new ShowOptions { resultCallback = HandleShowResult };
 								Advertisement.Show (null, options);
 						} else {
-								iTween.MoveTo (GameObject.Find ("windownpurchasemessage"), iTween.Hash ("y", 25, "time", 0.5f, "eastype", iTween.EaseType.linear));
-								iTween.MoveTo (GameObject.Find ("windownoads"), iTween.Hash ("y", 0, "time", 0.5f, "eastype", iTween.EaseType.easeOutBack));
+								iTween.MoveTo (GameObject.Find ("windownpurchasemessage"), iTween.Hash ("y", 25, "time", 0.5f, "easetype", iTween.EaseType.linear));
+								iTween.MoveTo (GameObject.Find ("windownoads"), iTween.Hash ("y", 0, "time", 0.5f, "easetype", iTween.EaseType.easeOutBack));
+								iTween.MoveTo (carLocked, iTween.Hash ("y", 0, "time", 0.7f, "easetype", iTween.EaseType.linear));
+								iTween.MoveTo (btnUnlock, iTween.Hash ("y", -5.5f, "time", 0.7f, "easetype", iTween.EaseType.linear));
 						}
 				}
 
@@ -214,7 +216,7 @@ public class carselection : MonoBehaviour
 			// With too few points the message window opens instead of the purchase window.
 			if(PlayerPrefs.GetInt("TotalScore") < int.Parse(CommonFunctions.getGameDictionaryData(cars[currentCar].name + "unlockvalue")))
 			{
-				iTween.MoveTo(GameObject.Find("windownpurchasemessage"),iTween.Hash("y",0,"time",0.5f,"eastype",iTween.EaseType.easeOutBack));
+				iTween.MoveTo(GameObject.Find("windownpurchasemessage"),iTween.Hash("y",0,"time",0.5f,"easetype",iTween.EaseType.easeOutBack));
 			}
 			else
 			{
@@ -223,7 +225,7 @@ public class carselection : MonoBehaviour
 				// Shows the balance after purchase; for 500 points and a 300-point car it reads
 				// 200.
 				GameObject.Find("windowpurchase/tmpointsafterunlock").GetComponentInChildren<TextMesh>().text = "Points after unlock: " + (PlayerPrefs.GetInt("TotalScore")-int.Parse(CommonFunctions.getGameDictionaryData(cars[currentCar].name + "unlockvalue")));
-				iTween.MoveTo(GameObject.Find("windowpurchase"),iTween.Hash("y",0,"time",0.5f,"eastype",iTween.EaseType.easeOutBack));
+				iTween.MoveTo(GameObject.Find("windowpurchase"),iTween.Hash("y",0,"time",0.5f,"easetype",iTween.EaseType.easeOutBack));
 			}
 			iTween.MoveTo(carLocked,iTween.Hash("y",15,"time",0.3f,"easetype",iTween.EaseType.linear));
 			iTween.MoveTo(btnUnlock,iTween.Hash("y",-15,"time",0.3f,"easetype",iTween.EaseType.linear));
@@ -240,7 +242,7 @@ public class carselection : MonoBehaviour
 				cars[currentCar].SetActive(false);
 				btnUnlock.SetActive(false);
 				carLocked.SetActive(false);
-				iTween.MoveTo(GameObject.Find("windownoads"),iTween.Hash("y",0,"time",0.5f,"eastype",iTween.EaseType.easeOutBack));
+				iTween.MoveTo(GameObject.Find("windownoads"),iTween.Hash("y",0,"time",0.5f,"easetype",iTween.EaseType.easeOutBack));
 			}
 			
 		}

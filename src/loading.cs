@@ -30,6 +30,8 @@ public class loading : MonoBehaviour {
 				SceneManager.LoadScene ("dry");
             }
 		} else if (mainmenu.gameStatus == mainmenu.GameStatus.menu) {
+			// The main menu brings its own music, so the one carried over is removed here too.
+			Destroy (GameObject.Find ("bgsound"));
 			SceneManager.LoadScene ("mainmenu");
         } else if(mainmenu.gameStatus == mainmenu.GameStatus.levelsel) {
 			SceneManager.LoadScene("levelselection");

@@ -187,7 +187,7 @@ public class mainmenu : MonoBehaviour {
             case "btnplay":
                 goMenuBtns.SetActive(false);
                 // The music object is kept across scene loads so it keeps playing; the loading
-                // scene removes it before a race.
+                // scene removes it before a race or the main menu.
                 DontDestroyOnLoad(bgsound);
                 gameStatus = GameStatus.levelsel;  
                 SceneManager.LoadScene ("loading");
@@ -251,7 +251,7 @@ public class mainmenu : MonoBehaviour {
         iTween.ScaleTo(goShare, iTween.Hash("x", xScale, "y", yScale, "time", 0.5f, "easetype", iTween.EaseType.linear));
         iTween.ScaleTo(goRate, iTween.Hash("x", xScale, "y", yScale, "time", 0.5f, "easetype", iTween.EaseType.linear));
         iTween.ScaleTo(goMG, iTween.Hash("x", xScale, "y", yScale, "time", 0.5f, "easetype", iTween.EaseType.linear));
-        // Checks first so music kept from an earlier visit is not restarted.
+        // Checks first so music already playing is not restarted.
         if(!bgsound.isPlaying) {
 				CommonFunctions.PlaySound(bgsound);
 		}

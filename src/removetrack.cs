@@ -7,13 +7,20 @@ public class removetrack : MonoBehaviour {
 	
 	}
 	
+	bool isBehind;
+
 	// Update is called once per frame
 	void Update () {
 	
-		// Decrements every frame while beyond 300 units, since nothing here stops it after the
-		// first time.
+		// Decrements once when the patch falls 300 units behind the camera; placing it ahead again
+		// lets it count the next time.
 		if(transform.position.z >= Camera.main.transform.position.z + 300f) {
-			createtrack.cntRaodPatch--;
+			if(!isBehind) {
+				createtrack.cntRaodPatch--;
+			}
+			isBehind = true;
+		} else {
+			isBehind = false;
 		}
                 
 	}

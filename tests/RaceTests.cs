@@ -209,6 +209,19 @@ public class RaceTests : GameTest {
 	}
 
 	[Fact]
+	public void PatchLeftBehindCountsOnceUntilItIsPlacedAhead() {
+		Race("level1");
+		Ahead(Find("trackpatch2"), -400);
+		Run("wait 0.5");
+		Assert.Equal(-1, createtrack.cntRaodPatch);
+		Ahead(Find("trackpatch2"), 100);
+		Run("wait 0.1");
+		Ahead(Find("trackpatch2"), -400);
+		Run("wait 0.5");
+		Assert.Equal(-2, createtrack.cntRaodPatch);
+	}
+
+	[Fact]
 	public void AirplaneComesByAndTheJungleLightFlickers() {
 		Race("level2");
 		Run("wait 13.9");

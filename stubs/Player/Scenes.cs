@@ -168,6 +168,7 @@ public static partial class Scenes {
 		Button("btncancel", purchase, 2, -2, buttons);
 		GameObject message = Shape("windownpurchasemessage", null, 0, 25, -2);
 		Button("messageok", message, 0, -2, buttons);
+		Button("btnFreePoints2", message, 3, -2, buttons);
 		GameObject noAds = Shape("windownoads", null, 0, 25, -2);
 		Button("btnnoadscancel", noAds, 0, -2, buttons);
 		browser.allColliders = buttons.ToArray();

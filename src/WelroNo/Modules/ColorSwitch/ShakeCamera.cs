@@ -30,7 +30,9 @@ namespace WelroNo.Modules.ColorSwitch {
 			cameraOrigin = mainCamera.transform.position;
 			strengthDefault = strength;
 			shakeTimeDefault = shakeTime;
-			StartShake();
+			if (playOnAwake){
+				StartShake();
+			}
 			
 		}
 		
