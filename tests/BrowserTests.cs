@@ -60,14 +60,6 @@ public class BrowserTests : GameTest {
 	}
 
 	[Fact]
-	public void BackToTheMainMenuLeavesOneMusic() {
-		Start("mainmenu");
-		Run("tap btnplay", "wait 1.1", "wait 1", "tap buttonback", "wait 1.1");
-		Assert.Equal("mainmenu", Engine.scene);
-		Assert.Single(Engine.objects, go => go.name == "bgsound");
-	}
-
-	[Fact]
 	public void CarBrowserPagesThroughCarsAndShowsPrices() {
 		BrowseCars();
 		Assert.Equal("1.25", Text("playercar00/tmhandlingvalue"));

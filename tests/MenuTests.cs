@@ -85,11 +85,14 @@ public class MenuTests : GameTest {
 	}
 
 	[Fact]
-	public void PlayOpensTheLevelBrowserKeepingTheMusic() {
+	public void PlayOpensTheLevelBrowserKeepingTheMusicButBackToTheMenuDoesNotDoubleIt() {
 		Start("mainmenu");
 		Run("wait 2", "tap btnplay", "wait 1.1");
 		Assert.Equal("levelselection", Engine.scene);
 		Assert.True(Find("bgsound").GetComponent<AudioSource>().isPlaying);
+		Run("wait 1", "tap buttonback", "wait 1.1");
+		Assert.Equal("mainmenu", Engine.scene);
+		Assert.Single(Engine.objects, go => go.name == "bgsound");
 	}
 
 	[Fact]
