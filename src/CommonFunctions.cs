@@ -344,8 +344,6 @@ public class CommonFunctions : MonoBehaviour {
 		{"playercar09unlockvalue","75000"}
 	};
 
-	private static Dictionary<string,int> pl;
-
 	/// <summary>
 	/// Runs only on Android. The interstitial unit ID is set before LoadInterstitialAd so that the
 	/// load has an ID to use.

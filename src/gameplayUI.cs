@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 
 public class gameplayUI : MonoBehaviour {
@@ -23,8 +22,6 @@ public class gameplayUI : MonoBehaviour {
 
 	public static bool isGamePaused = false;
 	public static bool isToMenu = false;
-
-	static Dictionary<string, int> pq;
 
 	void Awake()
 	{
