@@ -528,7 +528,7 @@ public class CommonFunctions : MonoBehaviour {
 	/// the call throws. Only sources found under it by GetComponentsInChildren are muted.
 	/// </summary>
 	public static void  PuaseAllSounds(bool isPause){
-		AudioSource[] objects =  (AudioSource[])GameObject.Find ("scenesounds").GetComponentsInChildren<AudioSource>();
+		AudioSource[] objects = GameObject.Find ("scenesounds").GetComponentsInChildren<AudioSource>();
 		foreach (AudioSource SingleObjects in objects) {
 			SingleObjects.mute = isPause;
 		}

@@ -75,7 +75,7 @@ public class carscript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		isCountDown = true;
 		countDown = 3f;
@@ -126,7 +126,7 @@ public class carscript : MonoBehaviour {
 		}
 
 		carInitialSpeed = 20f;
-		carTransform = base.gameObject.transform;
+		carTransform = gameObject.transform;
 		
 		if(carselection.selectedEnv == "snow")
 			goSnow = GameObject.Find("Snow");

@@ -36,8 +36,8 @@ public class carselection : MonoBehaviour
 		tmTotalPointsText.text = totalPoints.ToString();
 		foreach (ObserverCollider delem in allColliders)
 		{
-			delem.TouchDown += new ObserverColliderTouchEventHandler (processButtonsDown);
-			delem.TouchUp += new ObserverColliderTouchEventHandler (processButtonsUp);
+			delem.TouchDown += processButtonsDown;
+			delem.TouchUp += processButtonsUp;
 		}
 		auBtnClick = GameObject.Find("sounds/buttonclick").GetComponent<AudioSource>();
 		auSelection = GameObject.Find("sounds/selection").GetComponent<AudioSource>();
@@ -202,7 +202,7 @@ public class carselection : MonoBehaviour
 			iTween.MoveTo(btnUnlock,iTween.Hash("y",-15,"time",0.3f,"easetype",iTween.EaseType.linear));
 			if(carCount < CommonFunctions.totalPlayerCars - 1)
 			{
-				carCount++;;
+				carCount++;
 				currentCar = carCount;
 				prevCar = currentCar - 1;
 			}

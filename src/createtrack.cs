@@ -92,7 +92,7 @@ public class createtrack : MonoBehaviour
 	void setLevelDefaults(string level){
 		addTrafficVehicleInterval = int.Parse(CommonFunctions.getGameDictionaryData(level + "_trafficecarinterval"));
 		trafficVehicleLoopMin = int.Parse(CommonFunctions.getGameDictionaryData(level + "_trafficecarloopmin"));
-		trafficVehicleLoopMax = int.Parse(CommonFunctions.getGameDictionaryData(level + "_trafficecarloopmax"));; 
+		trafficVehicleLoopMax = int.Parse(CommonFunctions.getGameDictionaryData(level + "_trafficecarloopmax"));
 		addCollectibleInterval = int.Parse(CommonFunctions.getGameDictionaryData(level + "_collectibleinterval"));
 		distBetCarMin = int.Parse(CommonFunctions.getGameDictionaryData(level + "_trafficecardistmin"));
 		distBetCarMax = int.Parse(CommonFunctions.getGameDictionaryData(level + "_trafficecardistmax"));

@@ -73,9 +73,9 @@ public class levelselection : MonoBehaviour {
         // first card is shown.
         prevLevel = currentLevel = 0;
         CommonFunctions.getPlayerData();
-        foreach (ObserverCollider o in this.allColliders) {
-            o.TouchDown += new ObserverColliderTouchEventHandler(this.processButtonsDown);
-            o.TouchUp += new ObserverColliderTouchEventHandler(this.processButtonsUp);
+        foreach (ObserverCollider o in allColliders) {
+            o.TouchDown += processButtonsDown;
+            o.TouchUp += processButtonsUp;
         }
 
         auBtnClick = GameObject.Find("sounds/buttonclick").GetComponent<AudioSource>();
@@ -205,7 +205,7 @@ public class levelselection : MonoBehaviour {
             if(CommonFunctions.getGameDictionaryData(btnName + "_locked") == "no") {
                 PlayerPrefs.SetString("selectedlevel", btnName);
                 goBtns.SetActive(false);
-                iTween.ScaleTo(GameObject.Find(selectedLevel).gameObject,
+                iTween.ScaleTo(GameObject.Find(selectedLevel),
                     iTween.Hash("x", 0f, "y", 0f, "z", 0f, "time", 0.25f, "easetype",
                         iTween.EaseType.easeOutExpo, "oncomplete", "showCarSelection",
                         "oncompletetarget", Camera.main.gameObject));

@@ -81,7 +81,7 @@ public class mainmenu : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         // Stops the screen from dimming during play.
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		buttonClick = GameObject.Find("sounds/buttonclick").GetComponent<AudioSource>();
 		bgsound = GameObject.Find("bgsound").GetComponent<AudioSource>();
 		vroom = GameObject.Find("sounds/vroom").GetComponent<AudioSource>();
@@ -115,9 +115,9 @@ public class mainmenu : MonoBehaviour {
 			GameObject.Find("btnsound").GetComponent<Renderer>().material = Resources.Load("mats/soundoff") as Material;
 		}
 
-		foreach (ObserverCollider o in this.allColliders) {
-			o.TouchDown += new ObserverColliderTouchEventHandler(this.processButtonsDown);
-			o.TouchUp += new ObserverColliderTouchEventHandler(this.processButtonsUp);
+		foreach (ObserverCollider o in allColliders) {
+			o.TouchDown += processButtonsDown;
+			o.TouchUp += processButtonsUp;
 		}
 
 

@@ -25,7 +25,7 @@ public class progressbar : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		playerPos = GameObject.Find("playercar").transform;;
+		playerPos = GameObject.Find("playercar").transform;
 		startPoint = GameObject.Find("startpoint").transform;
 		endPoint = GameObject.Find("finishline").transform;
 		barHeight = Screen.height / 1.5f;
