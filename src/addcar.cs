@@ -6,12 +6,9 @@ public class addcar : MonoBehaviour {
 	private string carname;
 	
 	void Awake () {
-		string tempCarName = string.Empty;
-		tempCarName = carselection.selectedCar;
-		
 		// Loads the selected car from Resources/prefabs/playercars at z = 172. It is renamed so it
 		// does not carry the "(Clone)" suffix that Instantiate adds.
-		playerCar = Instantiate (Resources.Load ("prefabs/playercars/"+tempCarName), new Vector3 (0,0,172), Quaternion.identity) as GameObject;
+		playerCar = Instantiate (Resources.Load ("prefabs/playercars/"+carselection.selectedCar), new Vector3 (0,0,172), Quaternion.identity) as GameObject;
 		playerCar.name = "playercar";
 	
 	}

@@ -229,7 +229,6 @@ public class levelselection : MonoBehaviour {
     void getNextLevel(string vals) {
         string[] val = vals.Split(',');
         int cLevel = int.Parse(val[0]);
-        int pLevel = int.Parse(val[1]);
 
         string levelName = levels[cLevel].name;
         displayLevelInfo(levelName);

@@ -165,7 +165,6 @@ public class mainmenu : MonoBehaviour {
 
 	public void processButtonsDown(ObserverTouch source) {
 
-    	string btnName = source.TouchCollider.name;
     	GameObject btnObj =  source.TouchCollider.gameObject;
 
     	// **
