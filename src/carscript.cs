@@ -480,7 +480,7 @@ public class carscript : MonoBehaviour {
 				
 				// Levels below 16 unlock the next level up. From level 16 on, only level16 is
 				// marked unlocked, so the chain stops there.
-				if(CommonFunctions.getLevelNumber(levelselection.selectedLevel,5) < 16) {
+				if(CommonFunctions.getLevelNumber(levelselection.selectedLevel,5) < CommonFunctions.totalLevels) {
 					
 					CommonFunctions.changeGameDictionary("level" + (CommonFunctions.getLevelNumber(levelselection.selectedLevel,5) + 1) + "_locked","no");
 

@@ -262,7 +262,8 @@ public class createtrack : MonoBehaviour
 				//get teh x position depending on the lane
 			xPos = CommonFunctions.getVehiclePos(lane);
 				//set the tag
-				if(xPos == -2.2f || xPos == -2.5f || xPos == -6.74f|| xPos == -2.78f|| xPos ==0)
+				if(xPos == CommonFunctions.BridgeCarPosition.Right || xPos == CommonFunctions.CityCarPosition.RI || xPos == CommonFunctions.CityCarPosition.RO
+				   || xPos == CommonFunctions.DryCarPosition.Right || xPos == CommonFunctions.SnowCarPosition.Center)
 					tagName="carontrack_right";
 				else
 					tagName = "carontrack_left";
