@@ -44,7 +44,7 @@ public class CommonFunctions : MonoBehaviour {
 	public static int AdTurn = 0;
 
 	private static string AdMobBannerID = "YOUR_ADMOB_BANNER_UNIT_ID";
-	private static string AdMobInsterstitialID = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID";
+	private static string AdMobInterstitialID = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID";
 	public static string LeaderBoardID = "YOUR_LEADERBOARD_ID";
 	private static string UnityAdsId = "YOUR_UNITY_ADS_GAME_ID";
 
@@ -352,7 +352,7 @@ public class CommonFunctions : MonoBehaviour {
 		if (Application.platform == RuntimePlatform.Android) {
 			UnityEngine.Advertisements.Advertisement.Initialize(UnityAdsId);
 			AndroidAdMobController.Instance.Init (AdMobBannerID);
-			AndroidAdMobController.Instance.SetInterstisialsUnitID(AdMobInsterstitialID);
+			AndroidAdMobController.Instance.SetInterstisialsUnitID(AdMobInterstitialID);
 			AndroidAdMobController.Instance.LoadInterstitialAd();
 
 		}
@@ -527,7 +527,7 @@ public class CommonFunctions : MonoBehaviour {
 	/// Requires an active object named "scenesounds"; GameObject.Find returns null otherwise and
 	/// the call throws. Only sources found under it by GetComponentsInChildren are muted.
 	/// </summary>
-	public static void  PuaseAllSounds(bool isPause){
+	public static void  PauseAllSounds(bool isPause){
 		AudioSource[] objects = GameObject.Find ("scenesounds").GetComponentsInChildren<AudioSource>();
 		foreach (AudioSource SingleObjects in objects) {
 			SingleObjects.mute = isPause;

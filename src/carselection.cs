@@ -10,7 +10,7 @@ public class carselection : MonoBehaviour
 	int prevCar;
 	int currentCar;
 	int carCount;
-	TextMesh handlingValu,speedValue, unlockValue;
+	TextMesh handlingValue,speedValue, unlockValue;
 	public ObserverCollider []allColliders;
 	public GameObject carLocked;
 	public GameObject btnUnlock;
@@ -59,10 +59,10 @@ public class carselection : MonoBehaviour
 			currentCar = carCount = CommonFunctions.getLevelNumber(sImg,9);
 			
 		}
-		handlingValu = GameObject.Find(cars[currentCar].name +"/tmhandlingvalue").GetComponentInChildren<TextMesh>();
+		handlingValue = GameObject.Find(cars[currentCar].name +"/tmhandlingvalue").GetComponentInChildren<TextMesh>();
 		speedValue = GameObject.Find(cars[currentCar].name +"/tmspeedvalue").GetComponentInChildren<TextMesh>();
 		unlockValue = GameObject.Find(cars[currentCar].name +"/tmunlockvalue").GetComponentInChildren<TextMesh>();
-		handlingValu.text = CommonFunctions.getGameDictionaryData(cars[currentCar].name + "handling");
+		handlingValue.text = CommonFunctions.getGameDictionaryData(cars[currentCar].name + "handling");
 		// The stored speed is doubled only for display; the dictionary value itself is unchanged.
 		speedValue.text = (int.Parse(CommonFunctions.getGameDictionaryData(cars[currentCar].name + "speed")) * 2).ToString();
 		unlockValue.text = CommonFunctions.getGameDictionaryData(cars[currentCar].name + "unlockvalue");
@@ -277,7 +277,7 @@ public class carselection : MonoBehaviour
 		string vehicleName = cars[carNumber].name;
 		iTween.MoveTo(cars[carNumber],iTween.Hash("x",0,"time",0.5f,"easetype",iTween.EaseType.easeOutBack,"oncomplete","AnimationFinished","oncompletetarget",Camera.main.gameObject));
 		iTween.ScaleTo(cars[carNumber], iTween.Hash("x",1,"y",1,"time",0.5f,"easetype",iTween.EaseType.linear));
-		handlingValu = GameObject.Find(vehicleName +"/tmhandlingvalue").GetComponentInChildren<TextMesh>();
+		handlingValue = GameObject.Find(vehicleName +"/tmhandlingvalue").GetComponentInChildren<TextMesh>();
 		speedValue = GameObject.Find(vehicleName +"/tmspeedvalue").GetComponentInChildren<TextMesh>();
 		unlockValue = GameObject.Find(cars[currentCar].name +"/tmunlockvalue").GetComponentInChildren<TextMesh>();
 		GameObject.Find(vehicleName +"/imgpoints").GetComponent<Renderer>().enabled = false;
@@ -292,7 +292,7 @@ public class carselection : MonoBehaviour
 			GameObject.Find(vehicleName +"/imgpoints").GetComponent<Renderer>().enabled = true;
 		}
 
-		handlingValu.text = CommonFunctions.getGameDictionaryData(vehicleName + "handling");
+		handlingValue.text = CommonFunctions.getGameDictionaryData(vehicleName + "handling");
 		speedValue.text = (int.Parse(CommonFunctions.getGameDictionaryData(cars[currentCar].name + "speed")) * 2).ToString();
 		setNextPrevBtns(currentCar);
 	}

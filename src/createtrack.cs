@@ -15,7 +15,7 @@ public class createtrack : MonoBehaviour
 	string[] collectibles;
 	string[] arrTrafficCars;
 	float roadBoundary;
-	public static int cntRaodPatch;
+	public static int cntRoadPatch;
 	public static int cntEnvObjects;
 	public static int totalTrafficVehicles;
 	int addTrafficVehicleInterval;
@@ -45,7 +45,7 @@ public class createtrack : MonoBehaviour
 	
 	void Start ()
 	{
-		cntRaodPatch = 0;
+		cntRoadPatch = 0;
 		cntEnvObjects = 0;
 		totalTrafficVehicles = 0;
 		// The bridge road sits lower, so every recycled patch is placed at this height.
@@ -185,7 +185,7 @@ public class createtrack : MonoBehaviour
 			trackPatch[trackCount].transform.position = new Vector3( 0,trackYPos,-Addroad);
 			trackCount++;
 			Addroad += 516;
-			cntRaodPatch++;
+			cntRoadPatch++;
 		}
 		else{
 			trackCount = 0;	

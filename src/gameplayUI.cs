@@ -16,7 +16,7 @@ public class gameplayUI : MonoBehaviour {
 	private GameObject goDisp;
 	private GameObject goPause;
 
-	private float speedBuster;
+	private float speedBooster;
 
 	private AudioSource auBtnClick;
 
@@ -47,7 +47,7 @@ public class gameplayUI : MonoBehaviour {
 
 		// The boost is stored per car under the selected car's name plus "speedbuster" and must
 		// parse as a float.
-		speedBuster = float.Parse (CommonFunctions.getGameDictionaryData (carselection.selectedCar + "speedbuster"));
+		speedBooster = float.Parse (CommonFunctions.getGameDictionaryData (carselection.selectedCar + "speedbuster"));
 
 		// The blocker starts hidden and is shown again whenever a menu slides in.
 		disabled.SetActive(false);
@@ -74,12 +74,12 @@ public class gameplayUI : MonoBehaviour {
 			// game-over or level-cleared menu.
 			if (carscript.isGameOver || carscript.isLevelCleared) return;
 			isGamePaused = true;
-			CommonFunctions.PuaseAllSounds (true);
+			CommonFunctions.PauseAllSounds (true);
 			disabled.SetActive (true);
 			iTween.MoveTo (pauseMenu, iTween.Hash ("y", 50, "time", 0.5f, "easetype", iTween.EaseType.easeOutElastic));
 			break;
 		case "PResume":
-			CommonFunctions.PuaseAllSounds (false);
+			CommonFunctions.PauseAllSounds (false);
 			// Sounds are unmuted at once, but isGamePaused stays true and the "disabled" blocker
 			// stays on until the menu slide ends and doResume runs on the "scripts" object.
 			iTween.MoveTo (pauseMenu, iTween.Hash ("y", 70f, "time", 0.5f, "easetype", iTween.EaseType.easeInElastic, "oncomplete", "doResume", "oncompletetarget", GameObject.Find ("scripts")));
@@ -126,7 +126,7 @@ public class gameplayUI : MonoBehaviour {
 			// carMaxSpeed. Example: at 18 with a boost of 4 and a maximum of 20, it reaches 22 and
 			// is set back to 20.
 			if (carscript.carInitialSpeed <= carscript.carMaxSpeed) {
-				carscript.carInitialSpeed += speedBuster;
+				carscript.carInitialSpeed += speedBooster;
 			}
 			if (carscript.carInitialSpeed > carscript.carMaxSpeed) {
 				carscript.carInitialSpeed = carscript.carMaxSpeed;

@@ -16,7 +16,7 @@ public class removetrack : MonoBehaviour {
 		// lets it count the next time.
 		if(transform.position.z >= Camera.main.transform.position.z + 300f) {
 			if(!isBehind) {
-				createtrack.cntRaodPatch--;
+				createtrack.cntRoadPatch--;
 			}
 			isBehind = true;
 		} else {

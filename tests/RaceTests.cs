@@ -213,12 +213,12 @@ public class RaceTests : GameTest {
 		Race("level1");
 		Ahead(Find("trackpatch2"), -400);
 		Run("wait 0.5");
-		Assert.Equal(-1, createtrack.cntRaodPatch);
+		Assert.Equal(-1, createtrack.cntRoadPatch);
 		Ahead(Find("trackpatch2"), 100);
 		Run("wait 0.1");
 		Ahead(Find("trackpatch2"), -400);
 		Run("wait 0.5");
-		Assert.Equal(-2, createtrack.cntRaodPatch);
+		Assert.Equal(-2, createtrack.cntRoadPatch);
 	}
 
 	[Fact]
