@@ -455,52 +455,52 @@ public class CommonFunctions : MonoBehaviour {
 	/// Maps a lane index to an x position for carselection.selectedEnv. An unknown environment or
 	/// out-of-range index returns 0, the same as the snow centre lane.
 	/// </summary>
-	public static float getVehiclePos(int rndVehicle){
+	public static float getVehiclePos(int lane){
 		float allotPos=0;
 		switch (carselection.selectedEnv) {
 		case "bridge":
-			if (rndVehicle == 0) {
+			if (lane == 0) {
 				allotPos = BridgeCarPosition.Left;
-			} else if (rndVehicle == 1) {
+			} else if (lane == 1) {
 				allotPos = BridgeCarPosition.Right;
 			}
 		break;
 		case "city":
 			// City indices do not run left to right: 0 is left inner, 1 left outer, 2 right inner,
 			// 3 right outer.
-			if (rndVehicle == 0) {
+			if (lane == 0) {
 				allotPos = CityCarPosition.LI;
-			} else if (rndVehicle == 1) {
+			} else if (lane == 1) {
 				allotPos = CityCarPosition.LO;
-			} else if (rndVehicle == 2) {
+			} else if (lane == 2) {
 				allotPos = CityCarPosition.RI;
-			} else if (rndVehicle == 3) {
+			} else if (lane == 3) {
 				allotPos = CityCarPosition.RO;
 			}
 		break;
 		case "dry":
-			if (rndVehicle == 0) {
+			if (lane == 0) {
 				allotPos = DryCarPosition.Left;
-			} else if (rndVehicle == 1) {
+			} else if (lane == 1) {
 				allotPos = DryCarPosition.Right;
 			}
 		break;
 		case "snow":
-			if (rndVehicle == 0) {
+			if (lane == 0) {
 				allotPos = SnowCarPosition.Left;
-			} else if (rndVehicle == 1) {
+			} else if (lane == 1) {
 				allotPos = SnowCarPosition.Center;
-			} else if (rndVehicle == 2) {
+			} else if (lane == 2) {
 				allotPos = SnowCarPosition.Right;
 			}					
 		break;
 		// Jungle reuses the three snow lane positions.
 		case "jungle":
-			if (rndVehicle == 0) {
+			if (lane == 0) {
 				allotPos = SnowCarPosition.Left;
-			} else if (rndVehicle == 1) {
+			} else if (lane == 1) {
 				allotPos = SnowCarPosition.Center;
-			} else if (rndVehicle == 2) {
+			} else if (lane == 2) {
 				allotPos = SnowCarPosition.Right;
 			}					
 		break;
@@ -528,9 +528,9 @@ public class CommonFunctions : MonoBehaviour {
 	/// the call throws. Only sources found under it by GetComponentsInChildren are muted.
 	/// </summary>
 	public static void  PauseAllSounds(bool isPause){
-		AudioSource[] objects = GameObject.Find ("scenesounds").GetComponentsInChildren<AudioSource>();
-		foreach (AudioSource SingleObjects in objects) {
-			SingleObjects.mute = isPause;
+		AudioSource[] sounds = GameObject.Find ("scenesounds").GetComponentsInChildren<AudioSource>();
+		foreach (AudioSource sound in sounds) {
+			sound.mute = isPause;
 		}
 	}
 

@@ -27,17 +27,17 @@ public class carselection : MonoBehaviour
 	}
 	void Start ()
 	{
-		string sImg = "";
+		string sCarName = "";
 		CommonFunctions.getPlayerData();
 		prevCar = currentCar = carCount = 0;
 		isDisabled = false;
 		TextMesh tmTotalPointsText = GameObject.Find("totalpoints").GetComponentInChildren<TextMesh>();
 		int totalPoints = PlayerPrefs.GetInt("TotalScore");
 		tmTotalPointsText.text = totalPoints.ToString();
-		foreach (ObserverCollider delem in allColliders)
+		foreach (ObserverCollider o in allColliders)
 		{
-			delem.TouchDown += processButtonsDown;
-			delem.TouchUp += processButtonsUp;
+			o.TouchDown += processButtonsDown;
+			o.TouchUp += processButtonsUp;
 		}
 		auBtnClick = GameObject.Find("sounds/buttonclick").GetComponent<AudioSource>();
 		auSelection = GameObject.Find("sounds/selection").GetComponent<AudioSource>();
@@ -45,18 +45,18 @@ public class carselection : MonoBehaviour
 		// camera.
 		isAnimationPlaying = true;
 		if (PlayerPrefs.HasKey("selectedCar")) {
-			sImg = PlayerPrefs.GetString("selectedCar");
+			sCarName = PlayerPrefs.GetString("selectedCar");
 			// The car index is taken from the saved name via getLevelNumber with 9, so the saved
 			// name must match a car in the cars array or indexing below fails.
-			currentCar = carCount = CommonFunctions.getLevelNumber(sImg,9);
+			currentCar = carCount = CommonFunctions.getLevelNumber(sCarName,9);
 			
 		}
 		else {
 			// A first run defaults to playercar00 and persists it, so both branches end with the
 			// same parse.
 			PlayerPrefs.SetString("selectedCar","playercar00");
-			sImg = PlayerPrefs.GetString("selectedCar");
-			currentCar = carCount = CommonFunctions.getLevelNumber(sImg,9);
+			sCarName = PlayerPrefs.GetString("selectedCar");
+			currentCar = carCount = CommonFunctions.getLevelNumber(sCarName,9);
 			
 		}
 		handlingValue = GameObject.Find(cars[currentCar].name +"/tmhandlingvalue").GetComponentInChildren<TextMesh>();
@@ -68,10 +68,10 @@ public class carselection : MonoBehaviour
 		unlockValue.text = CommonFunctions.getGameDictionaryData(cars[currentCar].name + "unlockvalue");
 		iTween.MoveTo(cars[currentCar],iTween.Hash("x",0,"time",0.5f,"easetype",iTween.EaseType.easeOutBack,"oncomplete","AnimationFinished","oncompletetarget",Camera.main.gameObject));
 		iTween.ScaleTo(cars[currentCar], iTween.Hash("x",1,"y",1,"z",1,"time",0.5f,"easetype",iTween.EaseType.linear));
-		Debug.Log(sImg + "locked");
+		Debug.Log(sCarName + "locked");
 		// An unlocked car hides its price image and clears the unlock text.
-		if (CommonFunctions.getGameDictionaryData(sImg + "locked") == "no") {
-				GameObject.Find(sImg +"/imgpoints").GetComponent<Renderer>().enabled = false;
+		if (CommonFunctions.getGameDictionaryData(sCarName + "locked") == "no") {
+				GameObject.Find(sCarName +"/imgpoints").GetComponent<Renderer>().enabled = false;
 				unlockValue.text = string.Empty;
 		}
 		setNextPrevBtns(currentCar);

@@ -7,7 +7,7 @@ public class createtrack : MonoBehaviour
 	/// <summary>
 	/// Z offset for the next recycled road patch; it grows by 516 per patch, the patch spacing.
 	/// </summary>
-	int Addroad = 1548;
+	int AddRoadDist = 1548;
 	int AddEnvObjectDist = 100; 
 	int AddCollectibleDist = 200;
 	public GameObject carTrack;
@@ -108,13 +108,13 @@ public class createtrack : MonoBehaviour
 			return;
 		}
 		if(trackCount < trackPatch.Length){
-			// A patch 300 units past the camera is moved ahead to -Addroad; with 1548 the first
+			// A patch 300 units past the camera is moved ahead to -AddRoadDist; with 1548 the first
 			// lands at z = -1548, the next at -2064.
 			if(trackPatch[trackCount].transform.position.z >= (Camera.main.transform.position.z + 300))
 			{
-				trackPatch[trackCount].transform.position = new Vector3( 0,trackYPos,-Addroad);
+				trackPatch[trackCount].transform.position = new Vector3( 0,trackYPos,-AddRoadDist);
 				trackCount++;
-				Addroad += 516;
+				AddRoadDist += 516;
 			}
 		}
 		else{
@@ -182,9 +182,9 @@ public class createtrack : MonoBehaviour
 			return;
 
 		if(trackCount < trackPatch.Length){
-			trackPatch[trackCount].transform.position = new Vector3( 0,trackYPos,-Addroad);
+			trackPatch[trackCount].transform.position = new Vector3( 0,trackYPos,-AddRoadDist);
 			trackCount++;
-			Addroad += 516;
+			AddRoadDist += 516;
 			cntRoadPatch++;
 		}
 		else{
