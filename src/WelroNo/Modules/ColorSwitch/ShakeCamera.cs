@@ -13,8 +13,8 @@ namespace WelroNo.Modules.ColorSwitch {
 		private Vector3 strengthDefault;
 		private float shakeTimeDefault;
 		
-		public float  decay = (0.8f);	
-		public float  shakeTime = (1f);	
+		public float  decay = 0.8f;	
+		public float  shakeTime = 1f;	
 		public Vector3  strength;	
 		public bool    playOnAwake = true;
 		public bool    isShaking;
