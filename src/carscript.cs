@@ -8,7 +8,7 @@ public class carscript : MonoBehaviour {
 	private float carTurnAngle;
 	private float turnAngle;
 	public static float carMaxSpeed;
-	public static float carInitialSpeed = 0; 
+	public static float carSpeed = 0; 
 	private Transform carTransform;	
 	private float biasFraction;
 	private float roadBoundary;
@@ -125,7 +125,7 @@ public class carscript : MonoBehaviour {
 			break;
 		}
 
-		carInitialSpeed = 20f;
+		carSpeed = 20f;
 		carTransform = gameObject.transform;
 		
 		if(carselection.selectedEnv == "snow")
@@ -223,12 +223,12 @@ public class carscript : MonoBehaviour {
 		
 		// The speed grows by speedBooster every rendered frame and stops at carMaxSpeed, so how
 		// fast it ramps up depends on the frame rate.
-		if (carInitialSpeed <= carMaxSpeed)
+		if (carSpeed <= carMaxSpeed)
 		{
-			carInitialSpeed += speedBooster;
+			carSpeed += speedBooster;
 		
-			if(carInitialSpeed >= carMaxSpeed)
-				carInitialSpeed = carMaxSpeed;
+			if(carSpeed >= carMaxSpeed)
+				carSpeed = carMaxSpeed;
 		}
 		
 		// Outside the road edge the turn angle is capped at 10 degrees, and the position is then
@@ -324,7 +324,7 @@ public class carscript : MonoBehaviour {
 			return;
 		// The car moves along its local negative z axis, which is the way the track runs toward
 		// the finish line.
-		translation = Time.deltaTime * carInitialSpeed;
+		translation = Time.deltaTime * carSpeed;
 		carTransform.Translate(0, 0, -translation);
 	}
 
@@ -340,7 +340,7 @@ public class carscript : MonoBehaviour {
 		else 
 			textTime.text = Mathf.Floor(LevelTime - (Mathf.Floor(LevelTime / 60)*60)).ToString();
 		
-		textSpeed.text = Mathf.Floor(carInitialSpeed*2).ToString();
+		textSpeed.text = Mathf.Floor(carSpeed*2).ToString();
 
 		// The clock runs at half of real time, so a LevelTime of 60 lasts two minutes of play.
 		// Each time pickup adds 5 to LevelTime, which is 10 real seconds.
@@ -404,7 +404,7 @@ public class carscript : MonoBehaviour {
 			StartCameraShaking();
 			// A crash resets the speed to the same 20 that Start uses, and the car then builds
 			// speed again from there.
-			carInitialSpeed = 20f;
+			carSpeed = 20f;
 
 			// Random.Range with ints excludes the upper bound, so iRan is 1 to 4 and each
 			// explosion prefab has an equal chance.

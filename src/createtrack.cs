@@ -220,7 +220,7 @@ public class createtrack : MonoBehaviour
 		//When traffic cars are higher than 12 return.
 		#region rules to add cars
 		//if traffic cars are more than 12 or game is paused or user's car is not running at half of maximum speed return
-		if(totalTrafficVehicles + loopValue > 12 || gameplayUI.isGamePaused || carscript.carInitialSpeed < (carscript.carMaxSpeed/2))
+		if(totalTrafficVehicles + loopValue > 12 || gameplayUI.isGamePaused || carscript.carSpeed < (carscript.carMaxSpeed/2))
 			return;
 		#endregion
 		#region rules to set out traffic lanes

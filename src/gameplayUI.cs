@@ -125,11 +125,11 @@ public class gameplayUI : MonoBehaviour {
 			// Add only while at or under the maximum, then clamp, so the speed never stays above
 			// carMaxSpeed. Example: at 18 with a boost of 4 and a maximum of 20, it reaches 22 and
 			// is set back to 20.
-			if (carscript.carInitialSpeed <= carscript.carMaxSpeed) {
-				carscript.carInitialSpeed += speedBooster;
+			if (carscript.carSpeed <= carscript.carMaxSpeed) {
+				carscript.carSpeed += speedBooster;
 			}
-			if (carscript.carInitialSpeed > carscript.carMaxSpeed) {
-				carscript.carInitialSpeed = carscript.carMaxSpeed;
+			if (carscript.carSpeed > carscript.carMaxSpeed) {
+				carscript.carSpeed = carscript.carMaxSpeed;
 			}
 			break;
 		}

@@ -19,9 +19,9 @@ public class rotatewheel : MonoBehaviour {
 		    // Wheels spin about forward or left depending on their orientation; any other value
 		    // never spins.
 		    if(rotationSide == "forward") {
-			    carWheel.Rotate(Vector3.forward * 2 * carscript.carInitialSpeed);
+			    carWheel.Rotate(Vector3.forward * 2 * carscript.carSpeed);
 		    }else if(rotationSide == "right") {
-			    carWheel.Rotate(Vector3.left * 2 * carscript.carInitialSpeed);
+			    carWheel.Rotate(Vector3.left * 2 * carscript.carSpeed);
             } 
         }
 		

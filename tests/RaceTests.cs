@@ -54,7 +54,7 @@ public class RaceTests : GameTest {
 	public void TrafficAppearsAheadOnceTheCarRunsAtHalfSpeed() {
 		Race("level1");
 		Run("wait 3.6");
-		carscript.carInitialSpeed = 20;
+		carscript.carSpeed = 20;
 		Run("wait 0.4");
 		Assert.DoesNotContain(Find("scripts").GetComponent<createtrack>().trafficCars, car => car.activeSelf);
 		Run("wait 3");
@@ -76,7 +76,7 @@ public class RaceTests : GameTest {
 		Assert.Single(Engine.objects, o => o.name.StartsWith("carcollision"));
 		Ahead(Traffic(1), 4.5f, "carontrack_right");
 		Run("wait 0.1");
-		Assert.True(carscript.carInitialSpeed > 21.5f);
+		Assert.True(carscript.carSpeed > 21.5f);
 		Assert.Single(Engine.objects, o => o.name.StartsWith("carcollision"));
 		Run("wait 2");
 		Assert.True(Find("playercar").GetComponent<Renderer>().enabled);
@@ -178,12 +178,12 @@ public class RaceTests : GameTest {
 	public void SpeedUpButtonsAddTheBoostUpToTopSpeed() {
 		Race("level1");
 		Run("tap PauseButton");
-		carscript.carInitialSpeed = 50;
+		carscript.carSpeed = 50;
 		Run("tap speedupleft");
-		Assert.Equal(50.26f, carscript.carInitialSpeed, 3);
-		carscript.carInitialSpeed = 99.9f;
+		Assert.Equal(50.26f, carscript.carSpeed, 3);
+		carscript.carSpeed = 99.9f;
 		Run("tap speedupright");
-		Assert.Equal(100f, carscript.carInitialSpeed);
+		Assert.Equal(100f, carscript.carSpeed);
 	}
 
 	[Fact]
