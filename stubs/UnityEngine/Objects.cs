@@ -35,7 +35,6 @@ namespace UnityEngine {
 		public string tag = "Untagged";
 		public bool activeSelf { get; private set; } = true;
 		public Transform transform { get; private set; }
-		public GameObject gameObject { get { return this; } }
 
 		public GameObject(string name) {
 			this.name = name;
